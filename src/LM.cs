@@ -1,0 +1,154 @@
+using UnityEngine.UI;
+using UnityEngine;
+using System;
+using System.Text.RegularExpressions;
+
+/// <summary>
+/// Per-language settings; sizeOffset is the font size offset that SwitchLanguage picks for that
+/// language.
+/// </summary>
+[System.Serializable]
+public class LanguageDetails
+{
+	public LanguageCode language = LanguageCode.EN;
+	public int sizeOffset;
+}
+
+public class LocM : MonoBehaviour
+{
+
+	public LanguageDetails defaultLanguageSetting;
+
+	public LanguageDetails[] overrideLanguageSettings;
+
+	LanguageDetails currentLanguageDetails;
+
+	public delegate void ChangedLanguage();
+	public static event ChangedLanguage onChangedLanguage;
+
+	int currentFontSizeOffset;
+
+	public static LocM inst = null;
+
+	bool firstLanguage = true;
+
+	void Awake()
+	{
+		inst = this;
+	}
+
+	void Start()
+	{
+		SwitchLanguage(Language.CurrentLanguage());
+	}
+
+	/// <summary>
+	/// Saves the choice to PlayerPrefs and the save data, then notifies listeners once everything
+	/// is set.
+	/// </summary>
+	public void SwitchLanguage(LanguageCode newLanguage)
+	{
+
+		Language.SwitchLanguage(newLanguage);
+		UnityEngine.PlayerPrefs.SetString("LastLang", newLanguage.ToString());
+		UnityEngine.PlayerPrefs.Save();
+		currentFontSizeOffset = defaultLanguageSetting.sizeOffset;
+		currentLanguageDetails = defaultLanguageSetting;
+
+		// If no override matches, the default settings stay; if several match, the last one wins.
+		for (int i = 0; i < overrideLanguageSettings.Length; i++)
+		{
+			if (overrideLanguageSettings[i].language == newLanguage)
+			{
+				currentFontSizeOffset = overrideLanguageSettings[i].sizeOffset;
+				currentLanguageDetails = overrideLanguageSettings[i];
+			}
+		}
+
+		// GM.inst must already exist here. Only currentSaveData may be null, and then the save is
+		// not updated.
+		if (GM.inst.currentSaveData != null)
+		{
+			GM.inst.currentSaveData.opt_language = (int)newLanguage;
+		}
+
+		Debug.LogError("*** LM SWITCHING LANGUAGE!");
+
+		// Raised last, so handlers already see the new language and the new font size offset.
+		if (onChangedLanguage != null)
+		{
+			onChangedLanguage();
+		}
+	}
+
+	public string GetLocalizedString(string id, Text text)
+	{
+		string parsed0 = Language.Get(id);
+		// Translations mark format slots as 000/111/222 and line breaks as a backslash. For
+		// example, "Dig 000m\\now" becomes "Dig {0}m", a newline, then "now".
+		parsed0 = parsed0.Replace("000", "{0}");
+		parsed0 = parsed0.Replace("111", "{1}");
+		parsed0 = parsed0.Replace("222", "{2}");
+		parsed0 = parsed0.Replace("\\", "\n");
+		return parsed0;
+	}
+
+	public string GetLocalizedStringRaw(string id)
+	{
+		string parsed0 = Language.Get(id);
+		parsed0 = parsed0.Replace("000", "{0}");
+		parsed0 = parsed0.Replace("111", "{1}");
+		parsed0 = parsed0.Replace("222", "{2}");
+		parsed0 = parsed0.Replace("\\", "\n");
+		return parsed0;
+	}
+
+	public string GetLocalizedStringRawUpper(string id)
+	{
+		string parsed0 = Language.Get(id);
+		parsed0 = parsed0.Replace("000", "{0}");
+		parsed0 = parsed0.Replace("111", "{1}");
+		parsed0 = parsed0.Replace("222", "{2}");
+		parsed0 = parsed0.Replace("\\", "\n");
+		// Only English is upper-cased; other languages are returned as translated.
+		if (Language.CurrentLanguage() == LanguageCode.EN)
+			return parsed0.ToUpper();
+		else
+			return parsed0;
+	}
+
+	public string GetLocalizedStringGUIText(string id, GUIText text)
+	{
+		string parsed0 = Language.Get(id);
+		parsed0 = parsed0.Replace("000", "{0}");
+		parsed0 = parsed0.Replace("111", "{1}");
+		parsed0 = parsed0.Replace("222", "{2}");
+		parsed0 = parsed0.Replace("\\", "\n");
+		return parsed0;
+	}
+
+	public string GetLocalizedStringColour(string id, string colour, Text text)
+	{
+		// The capture groups keep the 000/111/222 markers in the split result, so they stay
+		// outside the colour tags and can still become format slots.
+		string[] parsed0 = Regex.Split(Language.Get(id), "(000)|(111)|(222)");
+
+		for (int i = 0; i < parsed0.Length; i++)
+		{
+			// Skips markers, empty pieces and pieces of one or two spaces, so no empty or
+			// space-only colour tags are produced.
+			if (parsed0[i] == "000" || parsed0[i] == "111" || parsed0[i] == "222" || parsed0[i] == " " || parsed0[i] == string.Empty || parsed0[i] == "  ")
+				continue;
+
+			parsed0[i] = string.Format("<color=#{0}>{1}</color>", colour, parsed0[i]);
+		}
+
+		string returnString = string.Concat(parsed0);
+		returnString = returnString.Replace("000", "{0}");
+		returnString = returnString.Replace("111", "{1}");
+		returnString = returnString.Replace("222", "{2}");
+		returnString = returnString.Replace("\\", "\n");
+		return returnString;
+	}
+
+}
