@@ -14,6 +14,21 @@ public class LanguageDetails
 	public int sizeOffset;
 }
 
+/// <summary>
+/// The level manager. GameTime scales its clocks by gameSpeed.
+/// </summary>
+public class LM : MonoBehaviour
+{
+	public static LM inst = null;
+
+	public float gameSpeed = 1f;
+
+	void Awake()
+	{
+		inst = this;
+	}
+}
+
 public class LocM : MonoBehaviour
 {
 

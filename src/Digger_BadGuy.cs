@@ -1,0 +1,6 @@
+/// <summary>
+/// An enemy's Digger.
+/// </summary>
+public class Digger_BadGuy : Digger
+{
+}
