@@ -201,14 +201,14 @@ public class MusicM : MonoBehaviour
 
 		musicSourcesGame[altSourceIndex].Play();
 
-		timeLeft = 0.5f;
+		timeLeft = 2f;
 
 		while (timeLeft > 0f)
 		{
 			timeLeft -= Time.deltaTime;
 
-			// Each frame moves Volume*dt/2. Over 0.5s this reaches about a quarter of Volume, and
-			// the lines below then snap the volumes to their final values.
+			// Each frame moves Volume*dt/2, so over the 2s fade the volumes reach their targets, and
+			// the lines below settle them exactly.
 			musicSourcesGame[altSourceIndex].volume += Volume / (2f / Time.deltaTime);
 			musicSourcesGame[currentSourceIndex].volume -= Volume / (2f / Time.deltaTime);
 

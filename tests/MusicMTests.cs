@@ -26,6 +26,30 @@ public class MusicMTests
 	}
 
 	[Fact]
+	public void EscalationCrossfadesOverTwoSecondsAtTheLoopsEnd()
+	{
+		Scene.Build();
+		MusicM music = MusicM.inst;
+		AudioSource current = music.musicSourcesGame[0];
+		AudioSource next = music.musicSourcesGame[1];
+		music.SwitchState(MusicState.Game);
+		Scene.Frames(25);
+
+		music.SetEscalation(1);
+		while (!next.isPlaying)
+			Scene.Frames(1);
+		Scene.Frames(9);
+		Assert.Equal(0.5f, next.volume, 0.06f);
+		Assert.Equal(0.5f, current.volume, 0.06f);
+
+		Scene.Frames(15);
+		Assert.Equal(1f, next.volume);
+		Assert.True(next.isPlaying);
+		Assert.False(current.isPlaying);
+		Assert.Equal(1, music.currentSourceIndex);
+	}
+
+	[Fact]
 	public void EscalationClimbsOneStepACallWrapsAndStepsDownPastEmptyClips()
 	{
 		Scene.Build();
