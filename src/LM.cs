@@ -145,23 +145,23 @@ public class LocM : MonoBehaviour
 	public string GetLocalizedStringColour(string id, string colour, Text text)
 	{
 		// The capture groups keep the 000/111/222 markers in the split result, so they stay
-		// outside the colour tags and can still become format slots.
+		// outside the colour tags and become format slots there, where no colour code can hold them.
 		string[] parsed0 = Regex.Split(Language.Get(id), "(000)|(111)|(222)");
 
 		for (int i = 0; i < parsed0.Length; i++)
 		{
-			// Skips markers, empty pieces and pieces of one or two spaces, so no empty or
-			// space-only colour tags are produced.
+			// Leaves markers, empty pieces and pieces of one or two spaces outside the tags, so no
+			// empty or space-only colour tags are produced; the markers become slots here.
 			if (parsed0[i] == "000" || parsed0[i] == "111" || parsed0[i] == "222" || parsed0[i] == " " || parsed0[i] == string.Empty || parsed0[i] == "  ")
+			{
+				parsed0[i] = parsed0[i].Replace("000", "{0}").Replace("111", "{1}").Replace("222", "{2}");
 				continue;
+			}
 
 			parsed0[i] = string.Format("<color=#{0}>{1}</color>", colour, parsed0[i]);
 		}
 
 		string returnString = string.Concat(parsed0);
-		returnString = returnString.Replace("000", "{0}");
-		returnString = returnString.Replace("111", "{1}");
-		returnString = returnString.Replace("222", "{2}");
 		returnString = returnString.Replace("\\", "\n");
 		return returnString;
 	}

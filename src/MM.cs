@@ -502,8 +502,8 @@ public class MM : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Uses its own fixed table rather than completionRewards. For example, a mission at level 3
-	/// adds 50 and one at level 5 adds 200.
+	/// Uses its own fixed table rather than completionRewards, counting each completion a mission's
+	/// level shows. For example, a mission at level 3 adds 25 + 50 and one at level 5 adds 375.
 	/// </summary>
 	public int GetTotalCoinsAwardedFromMissions()
 	{
@@ -513,19 +513,19 @@ public class MM : MonoBehaviour
 		{
 			MissionData data = GetMission(missions[i].type).Data;
 			int level = data.level;
-			if (level == 2)
+			if (level >= 2)
 			{
 				result += 25;
 			}
-			else if (level == 3)
+			if (level >= 3)
 			{
 				result += 50;
 			}
-			else if(level == 4)
+			if (level >= 4)
 			{
 				result += 100;
 			}
-			else if(level == 5)
+			if (level >= 5)
 			{
 				result += 200;
 			}
@@ -609,8 +609,8 @@ public class MM : MonoBehaviour
 					break;
 				case DailyMissionType.CollectGems:
 					// The goal is three times the average. For example, an average of 120 gives
-					// 360. With no history, the average could make the goal 0.
-					DailyDataAccessor.goal = (int)(GM.inst.currentSaveData.cashStat.GetAverage() * 3f);
+					// 360. It is at least 100, so with little or no history it is not 0.
+					DailyDataAccessor.goal = Mathf.Max((int)(GM.inst.currentSaveData.cashStat.GetAverage() * 3f), 100);
 					break;
 				case DailyMissionType.SurviveCaveIns:
 					DailyDataAccessor.goal = 15;
@@ -619,7 +619,7 @@ public class MM : MonoBehaviour
 					DailyDataAccessor.goal = 6;
 					break;
 				case DailyMissionType.TravelMetres:
-					DailyDataAccessor.goal = (int)(GM.inst.currentSaveData.depthStat.GetAverage() * 3f);
+					DailyDataAccessor.goal = Mathf.Max((int)(GM.inst.currentSaveData.depthStat.GetAverage() * 3f), 100);
 					break;
 				case DailyMissionType.DrillLasers:
 					DailyDataAccessor.goal = 40;

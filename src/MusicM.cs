@@ -88,6 +88,8 @@ public class MusicM : MonoBehaviour
 		else
 		{
 			musicSourceMenu.loop = false;
+			// Source 0 starts the game music, so it is the current source again after an escalation.
+			currentSourceIndex = 0;
 			musicSourcesGame[0].clip = musicClipsGame[0];
 			musicSourcesGame[0].loop = true;
 			musicSourcesGame[0].volume = 0f;

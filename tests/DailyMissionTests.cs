@@ -42,6 +42,8 @@ public class DailyMissionTests
 		{
 			DailyMissionData daily = MM.inst.GetDailyMissionDetails();
 			served.Add(daily.TypeOfMission);
+			Run(new StatContainer());
+			Assert.Equal(DailyMissionState.InProgress, daily.MissionState);
 			daily.ValidDay = daily.ValidDay.AddDays(-1);
 		}
 

@@ -45,5 +45,6 @@ public class LocMTests
 
 		Assert.Equal("<color=#ffcc00>Lasers to drill: </color>{0}", LocM.inst.GetLocalizedStringColour("DAILYMISS_DRILLLASERS_DESC", "ffcc00", null));
 		Assert.Equal("<color=#ffcc00>Let your shield save you\n</color>{0}<color=#ffcc00> times</color>", LocM.inst.GetLocalizedStringColour("DAILYMISS_SAVELIFE_DESC", "ffcc00", null));
+		Assert.Equal("<color=#ff0000>Lasers to drill: </color>{0}", LocM.inst.GetLocalizedStringColour("DAILYMISS_DRILLLASERS_DESC", "ff0000", null));
 	}
 }

@@ -100,7 +100,7 @@ public class MissionTests
 		Assert.Equal(2, MM.inst.NumMissionsComplete());
 		Assert.Equal(3, MM.inst.GetMission(MissionType.KillEnemies).requiredLevel);
 		Assert.Null(MM.inst.GetMission(MissionType.ChainReactions));
-		Assert.Equal(250, MM.inst.GetTotalCoinsAwardedFromMissions());
+		Assert.Equal(450, MM.inst.GetTotalCoinsAwardedFromMissions());
 
 		int levelToDisplay;
 		Assert.True(MM.inst.HasPlayerUnlockedMissionsThisRun(1, 3, out levelToDisplay));

@@ -47,6 +47,11 @@ public class MusicMTests
 		Assert.True(next.isPlaying);
 		Assert.False(current.isPlaying);
 		Assert.Equal(1, music.currentSourceIndex);
+
+		music.SwitchState(MusicState.Menu);
+		music.SwitchState(MusicState.Game);
+		music.SetEscalation(1);
+		Assert.True(current.isPlaying);
 	}
 
 	[Fact]

@@ -29,6 +29,11 @@ namespace UnityEngine
 		{
 			return Math.Abs(value);
 		}
+
+		public static int Max(int a, int b)
+		{
+			return Math.Max(a, b);
+		}
 	}
 
 	public static class Random
