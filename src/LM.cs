@@ -98,70 +98,70 @@ public class LocM : MonoBehaviour
 
 	public string GetLocalizedString(string id, Text text)
 	{
-		string parsed0 = Language.Get(id);
+		string parsed = Language.Get(id);
 		// Translations mark format slots as 000/111/222 and line breaks as a backslash. For
 		// example, "Dig 000m\\now" becomes "Dig {0}m", a newline, then "now".
-		parsed0 = parsed0.Replace("000", "{0}");
-		parsed0 = parsed0.Replace("111", "{1}");
-		parsed0 = parsed0.Replace("222", "{2}");
-		parsed0 = parsed0.Replace("\\", "\n");
-		return parsed0;
+		parsed = parsed.Replace("000", "{0}");
+		parsed = parsed.Replace("111", "{1}");
+		parsed = parsed.Replace("222", "{2}");
+		parsed = parsed.Replace("\\", "\n");
+		return parsed;
 	}
 
 	public string GetLocalizedStringRaw(string id)
 	{
-		string parsed0 = Language.Get(id);
-		parsed0 = parsed0.Replace("000", "{0}");
-		parsed0 = parsed0.Replace("111", "{1}");
-		parsed0 = parsed0.Replace("222", "{2}");
-		parsed0 = parsed0.Replace("\\", "\n");
-		return parsed0;
+		string parsed = Language.Get(id);
+		parsed = parsed.Replace("000", "{0}");
+		parsed = parsed.Replace("111", "{1}");
+		parsed = parsed.Replace("222", "{2}");
+		parsed = parsed.Replace("\\", "\n");
+		return parsed;
 	}
 
 	public string GetLocalizedStringRawUpper(string id)
 	{
-		string parsed0 = Language.Get(id);
-		parsed0 = parsed0.Replace("000", "{0}");
-		parsed0 = parsed0.Replace("111", "{1}");
-		parsed0 = parsed0.Replace("222", "{2}");
-		parsed0 = parsed0.Replace("\\", "\n");
+		string parsed = Language.Get(id);
+		parsed = parsed.Replace("000", "{0}");
+		parsed = parsed.Replace("111", "{1}");
+		parsed = parsed.Replace("222", "{2}");
+		parsed = parsed.Replace("\\", "\n");
 		// Only English is upper-cased; other languages are returned as translated.
 		if (Language.CurrentLanguage() == LanguageCode.EN)
-			return parsed0.ToUpper();
+			return parsed.ToUpper();
 		else
-			return parsed0;
+			return parsed;
 	}
 
 	public string GetLocalizedStringGUIText(string id, GUIText text)
 	{
-		string parsed0 = Language.Get(id);
-		parsed0 = parsed0.Replace("000", "{0}");
-		parsed0 = parsed0.Replace("111", "{1}");
-		parsed0 = parsed0.Replace("222", "{2}");
-		parsed0 = parsed0.Replace("\\", "\n");
-		return parsed0;
+		string parsed = Language.Get(id);
+		parsed = parsed.Replace("000", "{0}");
+		parsed = parsed.Replace("111", "{1}");
+		parsed = parsed.Replace("222", "{2}");
+		parsed = parsed.Replace("\\", "\n");
+		return parsed;
 	}
 
 	public string GetLocalizedStringColour(string id, string colour, Text text)
 	{
 		// The capture groups keep the 000/111/222 markers in the split result, so they stay
 		// outside the colour tags and become format slots there, where no colour code can hold them.
-		string[] parsed0 = Regex.Split(Language.Get(id), "(000)|(111)|(222)");
+		string[] parsed = Regex.Split(Language.Get(id), "(000)|(111)|(222)");
 
-		for (int i = 0; i < parsed0.Length; i++)
+		for (int i = 0; i < parsed.Length; i++)
 		{
 			// Leaves markers, empty pieces and pieces of one or two spaces outside the tags, so no
 			// empty or space-only colour tags are produced; the markers become slots here.
-			if (parsed0[i] == "000" || parsed0[i] == "111" || parsed0[i] == "222" || parsed0[i] == " " || parsed0[i] == string.Empty || parsed0[i] == "  ")
+			if (parsed[i] == "000" || parsed[i] == "111" || parsed[i] == "222" || parsed[i] == " " || parsed[i] == string.Empty || parsed[i] == "  ")
 			{
-				parsed0[i] = parsed0[i].Replace("000", "{0}").Replace("111", "{1}").Replace("222", "{2}");
+				parsed[i] = parsed[i].Replace("000", "{0}").Replace("111", "{1}").Replace("222", "{2}");
 				continue;
 			}
 
-			parsed0[i] = string.Format("<color=#{0}>{1}</color>", colour, parsed0[i]);
+			parsed[i] = string.Format("<color=#{0}>{1}</color>", colour, parsed[i]);
 		}
 
-		string returnString = string.Concat(parsed0);
+		string returnString = string.Concat(parsed);
 		returnString = returnString.Replace("\\", "\n");
 		return returnString;
 	}
