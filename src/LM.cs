@@ -161,9 +161,7 @@ public class LocM : MonoBehaviour
 			parsed[i] = string.Format("<color=#{0}>{1}</color>", colour, parsed[i]);
 		}
 
-		string returnString = string.Concat(parsed);
-		returnString = returnString.Replace("\\", "\n");
-		return returnString;
+		return string.Concat(parsed).Replace("\\", "\n");
 	}
 
 }

@@ -511,8 +511,7 @@ public class MM : MonoBehaviour
 
 		for (int i = 0; i < missions.Count; i++)
 		{
-			MissionData data = GetMission(missions[i].type).Data;
-			int level = data.level;
+			int level = GetMission(missions[i].type).Data.level;
 			if (level >= 2)
 			{
 				result += 25;
